@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject source = Owner(original);
             GameObject copy = Copy(source, null);
             if (original is GameObject) return (T)(Object)copy;
             return (T)(Object)copy.components[source.components.IndexOf((Component)(Object)original)];
@@ -23,11 +23,13 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
+            Owner(copy).transform.position = position;
+            Owner(copy).transform.rotation = rotation;
             return copy;
         }
+
+        // the game object that is passed, or the one a component belongs to
+        static GameObject Owner(Object obj) { return obj as GameObject ?? ((Component)obj).gameObject; }
 
         // copies an object with its components' field values and its children; the copy joins the scene
         static GameObject Copy(GameObject source, Transform parent)
