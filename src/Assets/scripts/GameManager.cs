@@ -31,9 +31,8 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         if( Screen.width != 1920)   // ensure we have 1920 by 1080 resolution
-        {  int height = 1080;
-           int width = 1920;
-           Screen.SetResolution(width, height, false);
+        {
+           Screen.SetResolution(1920, 1080, false);
         }   
         backgroundMusic = cm.GetComponent<AudioSource>(); // get audio source in script to control noise
         backgroundMusic.mute = false;
