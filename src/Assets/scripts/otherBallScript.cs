@@ -52,7 +52,7 @@ public class otherBallScript : MonoBehaviour
     void OnCollisionEnter2D(Collision2D other)
     {
         // if the ball colides with a colored block, then we will get rid of the block and increase the win counter based off the block's color.
-        if (coliderTags.Contains<string>(other.gameObject.tag)) {
+        if (coliderTags.Contains(other.gameObject.tag)) {
             soundManger.playSound("brick");
             // select the correct collision/destroy effect to instantiate
             if (other.gameObject.CompareTag("blue")) {
